@@ -44,6 +44,8 @@ public class levels_gameplay : MonoBehaviour {
             bousole.gameObject.SetActive(false);
 
             Destroy(this.gameObject);
+
+            return;
         }
 
         if(Vector3.Distance(player.position, targetPosition) < distance)
@@ -64,6 +66,8 @@ public class levels_gameplay : MonoBehaviour {
         if (wayPoints[wayPoints.Length - 1] != null)
         {
             Destroy(wayPoints[currentPoint]);
+
+            if (currentPoint == wayPoints.Length - 1) return; //the last one has no next
 
             currentPoint++;
             targetPosition = wayPoints[currentPoint].transform.position;

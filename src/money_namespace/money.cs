@@ -44,13 +44,6 @@ namespace money_namespace
                     break;
             }
 
-            if(deal == "police_car")
-            {
-                current_money += police_car_trans;
-                stars_scripts.penality += 1;
-
-            }
-
             if (money_text != null)
             {
                 money_text.text = "" + current_money.ToString("00000000") + " $";

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class chase_stars : MonoBehaviour {
+
+    public int penality; //stars of the chase, one more for each police car
+}
