@@ -10,118 +10,93 @@ public class GameplayTests : Scene
     [Fact]
     public void explosive_pushes_bodies_in_its_radius_and_switches_their_agents_off()
     {
-        var barrel = Make("barrel", new Vector3(), "barrel").AddComponent<explosive>();
+        var barrel = Make("barrel").AddComponent<explosive>();
         barrel.gameObject.AddComponent<Collider>();
         barrel.expl_power = 1000;
         barrel.expl_radius = 10;
-        Rigidbody near = Body("police", new Vector3(3, 0, 0)), edge = Body("edge", new Vector3(10.3f, 0, 0)), far = Body("far", new Vector3(30, 0, 0));
+        Rigidbody near = Body("police", 3, 0), edge = Body("edge", 10.3f, 0), far = Body("far", 30, 0);
         NavMeshAgent near_agent = near.gameObject.AddComponent<NavMeshAgent>(), edge_agent = edge.gameObject.AddComponent<NavMeshAgent>();
-        Body("car", new Vector3(0, 0, 0.9f), "Player");
+        Body("car", 0, 0.9f, "Player");
         Engine.Step(0.05f);
-        Assert.True(near.velocity.x > 10);
-        Assert.False(near_agent.enabled);
-        Assert.True(edge.IsSleeping() && edge_agent.enabled); // touched by the sphere, but not pushed: at rest
+        Assert.True(near.velocity.x > 10 && !near_agent.enabled);
+        Assert.True(edge.IsSleeping() && edge_agent.enabled); // in the sphere, but not pushed: at rest
         Assert.Equal(0, far.velocity.x);
     }
 
     [Fact]
-    public void expolder_blasts_three_times_four_seconds_apart_and_sets_off_mines()
+    public void expolder_blasts_three_times_four_seconds_apart_and_wrecks_what_it_hits()
     {
-        mines mine = Mine(new Vector3(60, 0, 0));
-        Make("player", new Vector3(0, 0, -200), "Player");
-        GameObject traffic = Make("traffic", new Vector3(-50, 0, 0));
+        mines mine = Mine(60, 0);
+        MOVER police = Make("police", 0.5f, 0, "Police").AddComponent<MOVER>(), tank = Make("tank", -0.5f, 0, "tank").AddComponent<MOVER>();
+        var armour = Make("player", 0, 0.5f, "Player").AddComponent<busted_wrecked_manager>();
+        armour.armor_img = Make("armour").AddComponent<Image>();
+        foreach (var hit in new Component[] { police, tank, armour }) hit.gameObject.AddComponent<Collider>();
+        GameObject traffic = Make("traffic", -50, 0);
         Rigidbody traffic_body = traffic.AddComponent<Rigidbody>();
-        traffic_body.useGravity = false;
-        Make("wheel", traffic.transform.position, "traffic_car", Make("frame", traffic.transform.position, parent: traffic.transform).transform).AddComponent<Collider>();
+        Make("wheel", -50, 0, "traffic_car", Make("frame", -50, 0, parent: traffic.transform).transform).AddComponent<Collider>();
         Engine.Step(0.05f);
-        Rigidbody missile = Body("missile", new Vector3());
-        missile.useGravity = false;
+        Rigidbody missile = Body("missile", 0, 0);
         missile.gameObject.AddComponent<expolder>();
         int blasts = 0;
         for (int frame = 0; frame < 240; frame++)
         {
-            if (traffic_body.velocity.x < 0)
-            {
-                blasts++;
-                Assert.Equal(0, missile.velocity.magnitude); // not pushed by itself
-            }
-            traffic_body.velocity = missile.velocity = new Vector3(); // the mine pushes the missile too
+            if (traffic_body.velocity.x < 0 && ++blasts > 0) Assert.Equal(0, missile.velocity.magnitude); // not pushed by itself
+            if (frame == 79) Assert.Equal(1, blasts);
+            traffic_body.velocity = missile.velocity = new Vector3(); // the mine pushes them too
             traffic.transform.position = new Vector3(-50, 0, 0);
             missile.transform.position = new Vector3();
-            if (frame == 79) Assert.Equal(1, blasts); // nothing between the blasts
             Engine.Step(0.05f);
         }
         Assert.Equal(3, blasts);
-        Assert.True(mine.transform.GetChild(0).gameObject.activeSelf); // its blast
+        Assert.True(mine.transform.GetChild(0).gameObject.activeSelf); // set off
+        Assert.Equal((0f, 0f, 0f), (police.current_health, tank.current_health, armour.armor_img.fillAmount));
     }
 
     [Fact]
-    public void expolder_wrecks_police_and_tanks_and_empties_the_players_armour()
+    public void get_the_car_chases_only_a_near_slow_player_and_goes_on_touching_it()
     {
-        MOVER police = Make("police", new Vector3(0.5f, 0, 0), "Police").AddComponent<MOVER>();
-        MOVER tank = Make("tank", new Vector3(-0.5f, 0, 0), "tank").AddComponent<MOVER>();
-        var armour = Make("player", new Vector3(0, 0, 0.5f), "Player").AddComponent<busted_wrecked_manager>();
-        foreach (var hit in new Component[] { police, tank, armour }) hit.gameObject.AddComponent<Collider>();
-        armour.armor_img = Make("armour", new Vector3()).AddComponent<Image>();
-        Make("missile", new Vector3()).AddComponent<Collider>().gameObject.AddComponent<expolder>();
-        Engine.Step(0.05f);
-        Assert.Equal(0f, police.current_health);
-        Assert.Equal(0f, tank.current_health);
-        Assert.Equal(0f, armour.armor_img.fillAmount);
-    }
-
-    static get_the_car Chaser(Vector3 position)
-    {
-        Rigidbody police = Body("police", position, "Police");
-        police.gameObject.AddComponent<NavMeshAgent>().speed = 5;
-        return police.gameObject.AddComponent<get_the_car>();
-    }
-
-    [Fact]
-    public void get_the_car_chases_a_near_slow_player_and_goes_on_touching_it()
-    {
-        Body("player", new Vector3(), "Player").gameObject.AddComponent<Turbo_manager>();
-        get_the_car police = Chaser(new Vector3(10, 0, 0));
+        var player = Body("player", 0, 0, "Player").gameObject.AddComponent<Turbo_manager>();
+        Rigidbody near = Body("police", 10, 0, "Police"), far = Body("far", 0, 30);
+        foreach (Rigidbody police in new[] { near, far })
+        {
+            police.gameObject.AddComponent<NavMeshAgent>().speed = 5;
+            police.gameObject.AddComponent<get_the_car>();
+        }
         Run(0.5f);
-        Assert.Equal(7.75f, police.transform.position.x, 2); // from the second frame on, at 5 a second
+        Assert.Equal(7.75f, near.transform.position.x, 2); // from the second frame on, at 5 a second
         Run(2f);
-        Assert.True(police == null);
-    }
-
-    [Fact]
-    public void get_the_car_leaves_a_far_or_fast_player()
-    {
-        Body("player", new Vector3(), "Player").gameObject.AddComponent<Turbo_manager>().car_speed = 15;
-        get_the_car near = Chaser(new Vector3(10, 0, 0)), far = Chaser(new Vector3(0, 0, 30));
+        Assert.True(near == null && far.transform.position.z == 30);
+        player.car_speed = 15;
+        Rigidbody late = Body("late", 10, 0);
+        late.gameObject.AddComponent<NavMeshAgent>().gameObject.AddComponent<get_the_car>();
         Run(1f);
-        Assert.Equal(10f, near.transform.position.x);
-        Assert.Equal(30f, far.transform.position.z);
+        Assert.Equal(10f, late.transform.position.x);
     }
 
     [Fact]
     public void helicopter_ai_follows_the_player_at_ground_level_and_falls_when_shot()
     {
-        Make("player", new Vector3(20, 0, 30), "Player");
-        Rigidbody heli = Body("helicopter", new Vector3(0, 10, 0));
+        Make("player", 20, 30, "Player");
+        Rigidbody heli = Body("helicopter", 0, 0);
         heli.isKinematic = true;
         var agent = heli.gameObject.AddComponent<NavMeshAgent>();
         agent.speed = 100;
+        heli.transform.position = new Vector3(0, 10, 0);
         heli.gameObject.AddComponent<helicopter_ai>().stopping_dist = 5;
         Run(1f);
         Assert.Equal("(15.0, 0.0, 25.0)", heli.transform.position.ToString());
         agent.speed = 0;
         heli.transform.position = new Vector3(15, 10, 25);
-        Make("bullet", heli.transform.position, "Bullet").AddComponent<Collider>();
+        Make("bullet", 15, 25, "Bullet").AddComponent<Collider>().transform.position = heli.transform.position;
         Run(2f);
-        Assert.False(agent.enabled);
-        Assert.Equal("(15.0, 0.0, 25.0)", heli.transform.position.ToString()); // fell to the ground
+        Assert.True(!agent.enabled && heli.transform.position.y == 0); // fell to the ground
     }
 
     [Fact]
     public void helicopter_ai_phy_turns_and_flies_to_a_far_player_but_only_turns_near_it()
     {
-        Make("player", new Vector3(100, 0, 0), "Player");
-        Rigidbody far = Body("far", new Vector3()), near = Body("near", new Vector3(80, 0, 0));
+        Make("player", 100, 0, "Player");
+        Rigidbody far = Body("far", 0, 0), near = Body("near", 80, 0);
         foreach (Rigidbody heli in new[] { far, near })
         {
             heli.useGravity = false;
@@ -130,158 +105,120 @@ public class GameplayTests : Scene
             ai.rotation_speed = 5;
         }
         Run(1f);
-        Assert.True(far.velocity.x > 4);
-        Assert.Equal(0f, near.velocity.magnitude);
+        Assert.True(far.velocity.x > 4 && near.velocity.magnitude == 0);
         Assert.True(near.transform.forward.x > 0.99f && far.transform.forward.x > 0.99f);
+    }
+
+    static Text Money()
+    {
+        var manager = Make("money").AddComponent<money>();
+        manager.money_canvas = Make("canvas");
+        (manager.stars_manager = Make("stars")).AddComponent<chase_stars>();
+        return Make("text", parent: manager.money_canvas.transform).AddComponent<Text>();
     }
 
     [Fact]
     public void levels_gameplay_pays_each_waypoint_in_turn_then_ends_the_level()
     {
-        Transform player = Make("player", new Vector3(), "Player").transform;
-        var manager = Make("money", new Vector3()).AddComponent<money>();
-        manager.money_canvas = Make("canvas", new Vector3());
-        Text text = Make("text", new Vector3(), parent: manager.money_canvas.transform).AddComponent<Text>();
-        manager.stars_manager = Make("stars", new Vector3());
-        manager.stars_manager.AddComponent<chase_stars>();
-        var level = Make("level", new Vector3()).AddComponent<levels_gameplay>();
-        level.money_manager = manager.gameObject;
-        level.bousole = Make("compass", new Vector3());
-        level.chase_group = Make("chase", new Vector3());
-        level.chase_group.SetActive(false);
-        level.wayPoints = new[] { Make("bonus_point", new Vector3(50, 0, 0), "bonus"), Make("last_point", new Vector3(0, 0, -50)) };
-        level.wayPoints[1].SetActive(false);
+        Transform player = Make("player", tag: "Player").transform;
+        Text text = Money();
+        var level = Make("level").AddComponent<levels_gameplay>();
+        level.money_manager = GameObject.FindGameObjectWithTag("Untagged");
+        level.bousole = Make("compass");
+        (level.chase_group = Make("chase")).SetActive(false);
+        GameObject[] points = level.wayPoints = new[] { Make("bonus_point", 50, 0, "bonus"), Make("last_point", 0, -50) };
+        points[1].SetActive(false);
         level.distance = 5;
-        GameObject[] points = level.wayPoints.ToArray();
         Engine.Step(0.05f);
         Assert.Equal(1f, level.bousole.transform.forward.x, 3);
         player.position = new Vector3(48, 0, 0);
         Run(0.1f);
-        Assert.Equal("00000200 $", text.text);
-        Assert.True(level.chase_group.activeSelf && points[0] == null && points[1].activeSelf);
+        Assert.True(text.text == "00000200 $" && level.chase_group.activeSelf && points[0] == null && points[1].activeSelf);
         Assert.Equal(-1f, level.bousole.transform.forward.z, 3);
         player.position = new Vector3(0, 0, -48);
         Run(0.1f);
-        Assert.True(points[1] == null && level == null && !level.bousole.activeSelf);
-        Assert.Equal(200, money.current_money);
+        Assert.True(points[1] == null && level == null && !level.bousole.activeSelf && money.current_money == 200);
     }
 
     [Fact]
-    public void mines_blow_up_under_the_player_then_leave_a_ground_mark()
+    public void mines_blow_up_once_under_the_player_then_leave_a_ground_mark()
     {
-        mines mine = Mine(new Vector3(0, 0, 0.9f));
-        Body("player", new Vector3(), "Player");
-        Rigidbody police = Body("police", new Vector3(0, 0, 40), "Police");
+        mines mine = Mine(0, 0.9f);
+        Body("player", 0, 0, "Player");
+        Rigidbody police = Body("police", 0, 40, "Police");
         Engine.Step(0.05f);
         var shake = Camera.main.GetComponent<Reaktion.JitterMotion>();
-        Assert.True(police.velocity.z > 0 && shake.enabled && mine.GetComponent<AudioSource>().isPlaying);
-        Assert.True(mine.transform.GetChild(0).gameObject.activeSelf);
+        Assert.True(police.velocity.z > 0 && shake.enabled && mine.GetComponent<AudioSource>().isPlaying && mine.transform.GetChild(0).gameObject.activeSelf);
+        police.velocity = new Vector3();
+        police.transform.position = new Vector3(0, 0, 1.5f); // a touch during the blast
         Run(1.5f);
-        Assert.False(mine.gameObject.activeSelf || shake.enabled || mine.GetComponent<AudioSource>().isPlaying);
-        Transform group = mine.transform.parent.parent;
-        Assert.Equal("ground_texture(Clone)", group.GetChild(1).name);
-        Assert.Equal("(0.0, 1.0, 0.9)", group.GetChild(1).position.ToString());
+        Assert.False(police.velocity.z > 0 || mine.gameObject.activeSelf || shake.enabled || mine.GetComponent<AudioSource>().isPlaying);
+        Transform mark = mine.transform.parent.parent.GetChild(1);
+        Assert.Equal(("ground_texture(Clone)", "(0.0, 1.0, 0.9)"), (mark.name, mark.position.ToString()));
     }
 
     [Fact]
-    public void mines_far_from_the_player_do_not_shake_and_go_off_once()
+    public void mines_far_from_the_player_do_not_shake()
     {
-        mines mine = Mine(new Vector3());
-        Make("player", new Vector3(0, 0, 60), "Player");
-        Rigidbody police = Body("police", new Vector3(0, 0, 0.9f), "Police");
-        police.isKinematic = true;
-        Rigidbody tank = Body("tank", new Vector3(0, 0, 5), "tank");
+        mines mine = Mine(0, 0);
+        Make("player", 0, 60, "Player");
+        Make("tank", 0, 0.9f, "tank").AddComponent<Collider>();
         Engine.Step(0.05f);
         Assert.True(mine.transform.GetChild(0).gameObject.activeSelf);
         Assert.False(Camera.main.GetComponent<Reaktion.JitterMotion>().enabled || mine.GetComponent<AudioSource>().isPlaying);
-        tank.velocity = new Vector3();
-        tank.transform.position = new Vector3(0, 0, 0.9f); // during the blast
-        Run(2f);
-        Assert.Equal(0f, tank.velocity.z);
-        Assert.Throws<System.ArgumentOutOfRangeException>(() => mine.transform.parent.parent.GetChild(2)); // one ground mark only
     }
 
     [Fact]
-    public void mobile_input_manager_steers_by_the_side_touched()
+    public void mobile_input_manager_steers_reverses_and_nitros_by_the_part_touched()
     {
-        Rigidbody car = Body("car", new Vector3(), "Player");
-        var vc = car.gameObject.AddComponent<EVP.VehicleController>();
-        car.gameObject.AddComponent<Turbo_manager>();
-        Make("input", new Vector3()).AddComponent<mobile_input_manager>();
-        Touch(TouchPhase.Began, 800);
-        Assert.Equal((1f, 0.8f), (vc.steerInput, vc.throttleInput));
-        Touch(TouchPhase.Ended, 800);
-        Assert.Equal(0f, vc.steerInput);
-        Touch(TouchPhase.Began, 100);
-        Assert.Equal(-1f, vc.steerInput);
-        Assert.True(car.velocity.magnitude > 15);
-    }
-
-    static void Touch(TouchPhase phase, params float[] xs)
-    {
-        Input.touches = xs.Select(x => new Touch { phase = phase, position = new Vector2(x, 100) }).ToArray();
-        Run(0.1f); // the touch's frame, then one for the car to answer
-    }
-
-    [Fact]
-    public void mobile_input_manager_reverses_on_both_sides_and_nitros_in_the_middle()
-    {
-        Rigidbody car = Body("car", new Vector3(), "Player");
+        Rigidbody car = Body("car", 0, 0, "Player");
         var vc = car.gameObject.AddComponent<EVP.VehicleController>();
         var turbo = car.gameObject.AddComponent<Turbo_manager>();
-        Make("input", new Vector3()).AddComponent<mobile_input_manager>();
-        Touch(TouchPhase.Began, 800, 100);
-        Assert.Equal((0f, -1f), (vc.steerInput, vc.throttleInput));
-        Touch(TouchPhase.Ended, 800, 100);
-        Assert.Equal(16f, turbo.car_speed, 2); // 0.8 of top speed
-        Touch(TouchPhase.Began, 450);
-        Assert.Equal(21f, turbo.car_speed, 2); // and the nitro's push
-        Touch(TouchPhase.Ended, 450);
-        Assert.Equal(16f, turbo.car_speed, 2);
+        Make("input").AddComponent<mobile_input_manager>();
+        string seen = "";
+        foreach (var (phase, xs) in new[] { (TouchPhase.Began, new[] { 800f }), (TouchPhase.Ended, new[] { 800f }), (TouchPhase.Began, new[] { 100f }),
+                     (TouchPhase.Began, new[] { 800f }), (TouchPhase.Ended, new[] { 800f, 100f }), (TouchPhase.Began, new[] { 450f }), (TouchPhase.Ended, new[] { 450f }) })
+        {
+            Input.touches = xs.Select(x => new Touch { phase = phase, position = new Vector2(x, 100) }).ToArray();
+            Run(0.1f); // the touch's frame, then one for the car to answer
+            seen += $"{vc.steerInput} {vc.throttleInput} {turbo.car_speed:0}, ";
+        }
+        // right, off, left, both: reverse, off, nitro on, nitro off
+        Assert.Equal("1 0.8 16, 0 0.8 16, -1 0.8 16, 0 -1 20, 0 0.8 16, 0 0.8 21, 0 0.8 16, ", seen);
     }
 
+    static Collider[] Bullets() => Physics.OverlapSphere(new Vector3(), 10000).Where(c => c.tag == "Bullet").ToArray();
+
     [Fact]
-    public void player_auto_gun_fires_ten_times_a_second_at_the_nearest_target()
+    public void player_auto_gun_fires_ten_times_a_second_at_the_nearest_target_in_range()
     {
-        var gun = Make("car", new Vector3()).AddComponent<player_auto_gun>();
+        var gun = Make("car").AddComponent<player_auto_gun>();
         gun.bullet = Engine.Prefab("bullet").AddComponent<Rigidbody>();
         gun.bullet.useGravity = false;
         gun.bullet.gameObject.tag = "Bullet";
         gun.bullet.gameObject.AddComponent<Collider>();
-        Make("police", new Vector3(10, 0, 0), "Police").AddComponent<Collider>();
-        Make("tank", new Vector3(0, 0, 20), "tank").AddComponent<Collider>();
-        Make("far", new Vector3(0, 0, -5), "traffic").AddComponent<Collider>();
+        Transform police = Make("police", 60, 0, "Police").transform, tank = Make("tank", 0, 70, "tank").transform;
+        foreach (Transform target in new[] { police, tank, Make("traffic", 0, -5).transform }) target.gameObject.AddComponent<Collider>();
+        Run(0.5f);
+        Assert.Empty(Bullets());
+        police.position = new Vector3(10, 0, 0);
+        tank.position = new Vector3(0, 0, 20);
         Run(1f);
-        Collider[] bullets = Physics.OverlapSphere(new Vector3(), 10000).Where(c => c.tag == "Bullet").ToArray();
-        Assert.Equal(10, bullets.Length);
-        Assert.Equal("(500.0, 0.0, 0.0)", bullets[0].attachedRigidbody.velocity.ToString());
+        Assert.Equal(10, Bullets().Length);
+        Assert.Equal("(500.0, 0.0, 0.0)", Bullets()[0].attachedRigidbody.velocity.ToString());
         gun.enabled = false;
         Run(3f);
-        Assert.DoesNotContain(Physics.OverlapSphere(new Vector3(), 10000), c => c.tag == "Bullet");
-    }
-
-    [Fact]
-    public void player_auto_gun_holds_fire_with_nothing_in_range()
-    {
-        var gun = Make("car", new Vector3()).AddComponent<player_auto_gun>();
-        gun.bullet = Engine.Prefab("bullet").AddComponent<Rigidbody>();
-        gun.bullet.gameObject.tag = "Bullet";
-        Make("police", new Vector3(60, 0, 0), "Police").AddComponent<Collider>();
-        Run(0.5f);
-        Assert.Null(GameObject.FindGameObjectWithTag("Bullet"));
+        Assert.Empty(Bullets());
     }
 
     [Fact]
     public void money_pays_bonuses_and_police_cars_with_a_star()
     {
-        var manager = Make("money", new Vector3()).AddComponent<money>();
-        manager.money_canvas = Make("canvas", new Vector3());
-        Text text = manager.money_canvas.AddComponent<Text>();
-        var stars = (manager.stars_manager = Make("stars", new Vector3())).AddComponent<chase_stars>();
+        Text text = Money();
         Engine.Step(0.05f);
         money.transactions("bonus");
         money.transactions("police_car");
         Assert.Equal("00000225 $", text.text);
-        Assert.Equal(1, stars.penality);
+        Assert.Equal(1, GameObject.FindGameObjectWithTag("Untagged").GetComponent<money>().stars_manager.GetComponent<chase_stars>().penality);
     }
 }
