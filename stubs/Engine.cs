@@ -63,11 +63,11 @@ public static class Engine
         Time.deltaTime = seconds * Time.timeScale;
         time += Time.deltaTime;
 
-        foreach (MonoBehaviour m in Live<MonoBehaviour>()) if (Runs(m, false) && !m.started)
-            {
-                m.started = true;
-                Send(m, "Start");
-            }
+        foreach (MonoBehaviour m in Live<MonoBehaviour>().Where(m => Runs(m, false) && !m.started))
+        {
+            m.started = true;
+            Send(m, "Start");
+        }
 
         if (Time.deltaTime > 0)
         {
