@@ -37,17 +37,16 @@ public class GameplayTests : Scene
         Engine.Step(0.05f);
         Rigidbody missile = Body("missile", 0, 0);
         missile.gameObject.AddComponent<expolder>();
-        int blasts = 0;
-        for (int frame = 0; frame < 240; frame++)
+        string blasts = "";
+        for (int frame = 0; frame <= 240; frame++)
         {
-            if (traffic_body.velocity.x < 0 && ++blasts > 0) Assert.Equal(0, missile.velocity.magnitude); // not pushed by itself
-            if (frame == 79) Assert.Equal(1, blasts);
+            if (traffic_body.velocity.x < 0) blasts += frame + (missile.velocity.magnitude > 0 ? " and itself, " : ", ");
             traffic_body.velocity = missile.velocity = new Vector3(); // the mine pushes them too
             traffic.transform.position = new Vector3(-50, 0, 0);
             missile.transform.position = new Vector3();
             Engine.Step(0.05f);
         }
-        Assert.Equal(3, blasts);
+        Assert.Equal("0, 80, 160, ", blasts); // 4 s apart
         Assert.True(mine.transform.GetChild(0).gameObject.activeSelf); // set off
         Assert.Equal((0f, 0f, 0f), (police.current_health, tank.current_health, armour.armor_img.fillAmount));
     }
