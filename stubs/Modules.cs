@@ -24,8 +24,9 @@ namespace UnityEngine.AI
 
         internal void Move(float dt)
         {
+            if (destination is not Vector3 d) return;
             float left = remainingDistance, step = speed * dt;
-            if (destination is Vector3 d) transform.position = left <= step ? d : transform.position + (d - transform.position) * (step / left);
+            transform.position = left <= step ? d : transform.position + (d - transform.position) * (step / left);
         }
     }
 }

@@ -22,13 +22,14 @@ public class Object
 
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object
     {
-        GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
+        var part = original as Component;
+        GameObject source = part?.gameObject ?? original as GameObject;
         GameObject clone = source.Clone(parent);
         clone.transform.position = position;
         clone.transform.rotation = rotation;
         clone.Enter();
         if (clone.activeInHierarchy) clone.Wake();
-        return original is GameObject ? clone as T : (T)(Object)clone.components[source.components.IndexOf((Component)(Object)original)];
+        return part is null ? clone as T : clone.components[source.components.IndexOf(part)] as T;
     }
 
     public static void Destroy(Object obj, float t = 0f) => Engine.destroys.Add(((GameObject)obj, Engine.time + t));

@@ -34,8 +34,9 @@ public class Collider : Component
     {
         get
         {
-            for (Transform t = transform; t != null; t = t.parent) if (t.GetComponent<Rigidbody>() != null) return t.GetComponent<Rigidbody>();
-            return null;
+            Rigidbody body = null;
+            for (Transform t = transform; body == null && t != null; t = t.parent) body = t.GetComponent<Rigidbody>();
+            return body;
         }
     }
 }
