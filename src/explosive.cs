@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public class explosive : MonoBehaviour {
@@ -25,7 +26,7 @@ public class explosive : MonoBehaviour {
         {
             if (chosen.attachedRigidbody != null) //if it has a rigidbody then we know it is a physic object
             {
-                Rigidbody explosion_received = chosen.GetComponent<Rigidbody>();
+                Rigidbody explosion_received = chosen.attachedRigidbody;
 
                 var chosen_agent = explosion_received.GetComponent<UnityEngine.AI.NavMeshAgent>();
 
@@ -43,8 +44,25 @@ public class explosive : MonoBehaviour {
                     {
                         chosen_agent.enabled = true;
                     }
+                    else if (chosen_agent != null) //pushed: its agent comes back once the body is at rest
+                    {
+                        StartCoroutine(agent_back(explosion_received, chosen_agent));
+                    }
                 }
             }
+        }
+    }
+
+    IEnumerator agent_back(Rigidbody body, UnityEngine.AI.NavMeshAgent agent)
+    {
+        while (body != null && !body.IsSleeping())
+        {
+            yield return null;
+        }
+
+        if (body != null)
+        {
+            agent.enabled = true;
         }
     }
 }

@@ -23,6 +23,8 @@ public class get_the_car : MonoBehaviour
     // Update is called once per frame
     void LateUpdate()
     {
+        pl_spd = player.GetComponent<Turbo_manager>().car_speed;
+
         dst = Vector3.Distance(player.transform.position, transform.position);
 
         if(dst < 25.0f && pl_spd < 15.0f)

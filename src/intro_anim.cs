@@ -39,7 +39,7 @@ public class intro_anim : MonoBehaviour {
     {
         if(Vector3.Distance(transform.position, aw_pos) >= 0.5f)
         {
-            transform.Translate(transform.forward);
+            transform.Translate(Vector3.forward);
 
             transform.LookAt(aw_pos);
         }

@@ -41,7 +41,7 @@ public class player_auto_gun : MonoBehaviour {
     {
         fire_yes = false;
 
-        yield return new WaitForSecondsRealtime(fire_cadence);
+        yield return new WaitForSeconds(fire_cadence);
 
         fire_yes = true;
     }
@@ -78,7 +78,7 @@ public class player_auto_gun : MonoBehaviour {
             }
         }
 
-        direction = near_tr.position - transform.position;
+        direction = (near_tr.position - transform.position).normalized;
 
         pool();
     }

@@ -209,7 +209,7 @@ public class Transform : Component
         }
     }
 
-    public void Translate(Vector3 translation) => position += translation;
+    public void Translate(Vector3 translation) => position += rotation * translation; // in its own axes
 
     public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - at);
 

@@ -16,9 +16,15 @@ public class GameplayTests : Scene
         barrel.expl_radius = 10;
         Rigidbody near = Body("police", 3, 0), edge = Body("edge", 10.3f, 0), far = Body("far", 30, 0);
         NavMeshAgent near_agent = near.gameObject.AddComponent<NavMeshAgent>(), edge_agent = edge.gameObject.AddComponent<NavMeshAgent>();
+        Rigidbody truck = Make("truck", 0, 3).AddComponent<Rigidbody>(); // its collider on a child
+        Make("cab", 0, 3, parent: truck.transform).AddComponent<Collider>();
         Body("car", 0, 0.9f, "Player");
         Engine.Step(0.05f);
-        Assert.True(near.velocity.x > 10 && !near_agent.enabled);
+        Assert.True(near.velocity.x > 10 && !near_agent.enabled && truck.velocity.z > 10);
+        Engine.Step(0.05f);
+        near.velocity = new Vector3(); // at rest again
+        Engine.Step(0.05f);
+        Assert.True(near_agent.enabled);
         Assert.True(edge.IsSleeping() && edge_agent.enabled); // in the sphere, but not pushed: at rest
         Assert.Equal(0, far.velocity.x);
     }
@@ -65,11 +71,17 @@ public class GameplayTests : Scene
         Assert.Equal(7.75f, near.transform.position.x, 2); // from the second frame on, at 5 a second
         Run(2f);
         Assert.True(near == null && far.transform.position.z == 30);
-        player.car_speed = 15;
+        Rigidbody car = player.GetComponent<Rigidbody>();
+        car.isKinematic = true;
+        car.velocity = new Vector3(0, 0, 15);
         Rigidbody late = Body("late", 10, 0);
-        late.gameObject.AddComponent<NavMeshAgent>().gameObject.AddComponent<get_the_car>();
+        late.gameObject.AddComponent<NavMeshAgent>().speed = 5;
+        late.gameObject.AddComponent<get_the_car>();
         Run(1f);
         Assert.Equal(10f, late.transform.position.x);
+        car.velocity = new Vector3(); // slows down
+        Run(0.5f);
+        Assert.True(late.transform.position.x < 9);
     }
 
     [Fact]
@@ -204,7 +216,11 @@ public class GameplayTests : Scene
         tank.position = new Vector3(0, 0, 20);
         Run(1f);
         Assert.Equal(10, Bullets().Length);
-        Assert.Equal("(500.0, 0.0, 0.0)", Bullets()[0].attachedRigidbody.velocity.ToString());
+        Assert.Equal("(50.0, 0.0, 0.0)", Bullets()[0].attachedRigidbody.velocity.ToString());
+        Time.timeScale = 0; // paused
+        Run(1f);
+        Assert.Equal(10, Bullets().Length);
+        Time.timeScale = 1;
         gun.enabled = false;
         Run(3f);
         Assert.Empty(Bullets());
