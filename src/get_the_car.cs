@@ -10,6 +10,8 @@ public class get_the_car : MonoBehaviour
 
     private float pl_spd;
 
+    private Turbo_manager player_turbo;
+
     // Use this for initialization
     void Start()
     {
@@ -17,13 +19,13 @@ public class get_the_car : MonoBehaviour
 
         player = GameObject.FindGameObjectWithTag("Player");
 
-        pl_spd = player.GetComponent<Turbo_manager>().car_speed;
+        player_turbo = player.GetComponent<Turbo_manager>();
     }
 
     // Update is called once per frame
     void LateUpdate()
     {
-        pl_spd = player.GetComponent<Turbo_manager>().car_speed;
+        pl_spd = player_turbo.car_speed;
 
         dst = Vector3.Distance(player.transform.position, transform.position);
 

@@ -21,7 +21,6 @@ public class GameplayTests : Scene
         Body("car", 0, 0.9f, "Player");
         Engine.Step(0.05f);
         Assert.True(near.velocity.x > 10 && !near_agent.enabled && truck.velocity.z > 10);
-        Engine.Step(0.05f);
         near.velocity = new Vector3(); // at rest again
         Engine.Step(0.05f);
         Assert.True(near_agent.enabled);
