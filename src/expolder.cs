@@ -9,11 +9,11 @@ public class expolder : MonoBehaviour
 
     void OnEnable()
     {
-        StartCoroutine(mltpl_expl());
+        StartCoroutine(multiple_explosions());
     }
 
 
-    IEnumerator mltpl_expl()
+    IEnumerator multiple_explosions()
     {
         explode();
 

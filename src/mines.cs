@@ -68,10 +68,10 @@ public class mines : MonoBehaviour {
         // then we activate the explosion and then explode and destroy
         transform.GetChild(0).gameObject.SetActive(true);
 
-        StartCoroutine(xx());
+        StartCoroutine(after_explosion());
     }
 
-    IEnumerator xx()
+    IEnumerator after_explosion()
     {
         yield return new WaitForSeconds(1.5f); //the yield should not be the same time as destroy
 

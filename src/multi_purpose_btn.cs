@@ -18,11 +18,11 @@ public class multi_purpose_btn : MonoBehaviour { //there are a mix a btn functio
 
         if (start_canvas != null)
         {
-            StartCoroutine(regen());
+            StartCoroutine(hide_start_canvas());
         }
     }
 
-    IEnumerator regen()
+    IEnumerator hide_start_canvas()
     {
         yield return new WaitForSeconds(10);
 
@@ -78,9 +78,9 @@ public class multi_purpose_btn : MonoBehaviour { //there are a mix a btn functio
         SceneManager.LoadScene(0);
     }
 
-    public void link(string ll)
+    public void link(string url)
     {
-        Application.OpenURL(ll);
+        Application.OpenURL(url);
     }
     public void exit()
     {

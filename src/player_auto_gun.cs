@@ -27,7 +27,7 @@ public class player_auto_gun : MonoBehaviour {
 
     void LateUpdate()
     {
-        physics();
+        find_police();
 
         if (fire_yes && police_list.Count != 0)
         {
@@ -46,16 +46,16 @@ public class player_auto_gun : MonoBehaviour {
         fire_yes = true;
     }
 
-    void pool()
+    void shoot()
     {
-        Rigidbody bullett = Instantiate(bullet, transform.position + Vector3.up, Quaternion.Euler (new Vector3(0,90, 90)));
+        Rigidbody shot = Instantiate(bullet, transform.position + Vector3.up, Quaternion.Euler (new Vector3(0,90, 90)));
 
         if (near_tr != null)
         {
-               bullett.velocity = direction * 50;
+               shot.velocity = direction * 50;
         }
 
-        Destroy(bullett.gameObject, 3f);
+        Destroy(shot.gameObject, 3f);
     }
 
 
@@ -80,10 +80,10 @@ public class player_auto_gun : MonoBehaviour {
 
         direction = (near_tr.position - transform.position).normalized;
 
-        pool();
+        shoot();
     }
 
-    void physics()
+    void find_police()
     {
 
         police_list.Clear();
