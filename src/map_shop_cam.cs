@@ -98,10 +98,9 @@ public class map_shop_cam : MonoBehaviour {
         transform.position = Vector3.Lerp(transform.position, maps[i].position - Vector3.forward * cam_fwd + Vector3.up * cam_up, 2f * Time.deltaTime);
 
         // the mighty rotation
-        Vector3 t = maps[i].position - transform.position;
-        Quaternion nrotat = Quaternion.LookRotation(t);
+        Quaternion rot = Quaternion.LookRotation(maps[i].position - transform.position);
 
-        transform.rotation = Quaternion.Slerp(transform.rotation, nrotat, 0.5f * Time.deltaTime);
+        transform.rotation = Quaternion.Slerp(transform.rotation, rot, 0.5f * Time.deltaTime);
 
         if (Vector3.Distance(transform.position, (maps[i].position - Vector3.forward * cam_fwd + Vector3.up * cam_up)) < 5f)
         {
@@ -142,13 +141,13 @@ public class map_shop_cam : MonoBehaviour {
         {
             PlayerPrefs.SetString("selected_map", maps[i].name);
 
-            int k = PlayerPrefs.GetInt("play_times");
+            int play_times = PlayerPrefs.GetInt("play_times");
 
-            k++;
+            play_times++;
 
-            PlayerPrefs.SetInt("play_times", k);
+            PlayerPrefs.SetInt("play_times", play_times);
 
-            if (k < 3)
+            if (play_times < 3)
             {
                 SceneManager.LoadScene("tutorial");
             }

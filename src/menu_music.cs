@@ -4,21 +4,21 @@ using UnityEngine.SceneManagement;
 public class menu_music : MonoBehaviour {
 
     static GameObject me = null;
-    static int x = 0;
+    static int instances = 0;
 
     void Awake()
     {
         Shader.WarmupAllShaders(); //to take the shader lagg from the pc
 
-        if (x == 0)
+        if (instances == 0)
         {
             me = this.gameObject;
 
-            me.GetComponent<AudioSource>().Play(); //while x=0 you play the sound first loop
+            me.GetComponent<AudioSource>().Play(); //while instances=0 you play the sound first loop
 
             DontDestroyOnLoad(me);
         }
-        x += 1;
+        instances += 1;
     }
 
     void OnLevelWasLoaded(int level)
@@ -27,7 +27,7 @@ public class menu_music : MonoBehaviour {
         {
             Destroy(me);
 
-            x = 0;
+            instances = 0;
 
             Destroy(this.gameObject);
         }

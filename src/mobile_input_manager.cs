@@ -15,13 +15,13 @@ public class mobile_input_manager : MonoBehaviour
 
     public bool nitro_on; 
 
-    private int a;
+    private int offset;
 
     private Turbo_manager tm;
 
     void Start( )
     {
-        a = Screen.width / 3;
+        offset = Screen.width / 3;
 
         player = GameObject.FindGameObjectWithTag("Player").transform;
 
@@ -41,21 +41,21 @@ public class mobile_input_manager : MonoBehaviour
 
                 if (touch.phase == TouchPhase.Began)
                 {
-                    if (touch.position.x > Screen.width - a)
+                    if (touch.position.x > Screen.width - offset)
                     {
                         vc.steerInput = 1f;
                         right_press = true;
                     }
 
-                    if (touch.position.x < a)
+                    if (touch.position.x < offset)
                     {
                         left_press = true;
                         vc.steerInput = -1f;
                     }
 
-                    if(touch.position.x > a)
+                    if(touch.position.x > offset)
                     {
-                        if(touch.position.x < Screen.width - a)
+                        if(touch.position.x < Screen.width - offset)
                         {
                             tm.start_nitro();
                         }
@@ -67,21 +67,21 @@ public class mobile_input_manager : MonoBehaviour
 
                 if (touch.phase == TouchPhase.Ended)
                 {
-                    if (touch.position.x > Screen.width - a)
+                    if (touch.position.x > Screen.width - offset)
                     {
                         vc.steerInput = 0;
                         right_press = false;
                     }
 
-                    if (touch.position.x < a)
+                    if (touch.position.x < offset)
                     {
                         left_press = false;
                         vc.steerInput = 0;
                     }
 
-                    if (touch.position.x > a)
+                    if (touch.position.x > offset)
                     {
-                        if (touch.position.x < Screen.width - a)
+                        if (touch.position.x < Screen.width - offset)
                         {
 
                             tm.stop_nitro();
