@@ -65,11 +65,11 @@ public class player_auto_gun : MonoBehaviour {
 
         near_tr = police_list[0]; //starting with the first item of police cars
 
-        int dist = (int)Vector3.Distance(transform.position, (police_list[0]).transform.position); //starting calcule the dist from car to police on scene
+        int dist = (int)Vector3.Distance(transform.position, police_list[0].position); //starting calcule the dist from car to police on scene
 
         for (int j = 1; j < police_list.Count; j++)
         {
-            int new_dist = (int)Vector3.Distance(transform.position, (police_list[j]).transform.position); //closer ones
+            int new_dist = (int)Vector3.Distance(transform.position, police_list[j].position); //closer ones
 
             if (new_dist < dist) //if approachs then we cahneg
             {
